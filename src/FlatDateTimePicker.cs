@@ -53,8 +53,9 @@ namespace ExifDataChanger
          switch(m.Msg)
          {
             case Win32.wmNcPaint:
-               // Order matters: erase, print the client, paint, then draw the borders last so they
-               // stay on top. The base handler is not called, so the native frame is not drawn.
+               // Order matters: the base handler draws the native frame, then erase, print the
+               // client, paint, and draw the borders last so they stay on top of that frame.
+               base.WndProc(ref m);
                Win32.SendMessage(this.Handle, wmEraseBkgnd, hdc, IntPtr.Zero);
                PrintClientArea();
                Win32.SendMessage(this.Handle, Win32.wmPaint, IntPtr.Zero, IntPtr.Zero);

@@ -12,6 +12,8 @@ using System.Reflection;
 
 namespace ExifDataChanger
 {
+	public delegate void DelegateAddThumbNail(ThumbNail thumbnail);
+
 	/// <summary>
 	/// EXIF Date Changer main window.
 	/// </summary>
@@ -63,7 +65,7 @@ namespace ExifDataChanger
         private Flobbster.Windows.Forms.FlatTextBox textCreation;
         private Flobbster.Windows.Forms.FlatTextBox textLastAccess;
         private Flobbster.Windows.Forms.FlatTextBox textLastWrite;
-        private Flobbster.Windows.Forms.FlatDateTimePicker dateCustomTimePicker;
+        private FlatDateTimePicker dateCustomTimePicker;
         private System.Windows.Forms.OpenFileDialog openFileDialog;
         private System.Windows.Forms.ListView listView;
         private ListViewColumnSorter lvwColumnSorter;
@@ -200,7 +202,7 @@ namespace ExifDataChanger
             this.textLastWrite = new Flobbster.Windows.Forms.FlatTextBox();
             this.textLastAccess = new Flobbster.Windows.Forms.FlatTextBox();
             this.buttonChange = new Flobbster.Windows.Forms.ButtonXP();
-            this.dateCustomTimePicker = new Flobbster.Windows.Forms.FlatDateTimePicker();
+            this.dateCustomTimePicker = new FlatDateTimePicker();
             this.labelPictureCaption = new System.Windows.Forms.Label();
             this.openFileDialog = new System.Windows.Forms.OpenFileDialog();
             this.folderBrowserDialog = new System.Windows.Forms.FolderBrowserDialog();
@@ -996,11 +998,8 @@ namespace ExifDataChanger
             ListView.SelectedListViewItemCollection items = listView.SelectedItems;
             if( items.Count > 0 )
             {
-                // ListViewItem.ToString has the form "ListViewItem: {Name}". The text between the
-                // braces is the property name used to look up its description.
-                string strMessage = items[0].ToString();
-                strMessage = strMessage.Substring(strMessage.IndexOf("{", 0)+1);
-                strMessage = strMessage.Substring(0, strMessage.Length-1);
+                // The row's text is the property name used to look up its description.
+                string strMessage = items[0].Text;
                 strMessage = strMessage.Trim( );
                 strMessage = PhotoHelper.GetPropertyDesriptionFromName( strMessage );
 
@@ -1369,8 +1368,16 @@ namespace ExifDataChanger
                         m_bUseDateTimeOriginal = true;
                     }
 
-                    // The file-date flag is not read back here, so it keeps the value loaded at
-                    // startup.
+                    nValue = (int)regKey.GetValue( "FileDate", 1);
+                    if( nValue < 1)
+                    {
+                        m_bUpdateFileDate = false;
+                    }
+                    else
+                    {
+                        m_bUpdateFileDate = true;
+                    }
+
                     nValue = (int)regKey.GetValue( "Backups", 1);
                     if( nValue < 1)
                     {
@@ -2082,11 +2089,11 @@ namespace ExifDataChanger
                 // The help file is expected next to the program's main module.
                 string strPath = Path.GetDirectoryName( aModules[0].FullyQualifiedName );
 
-                // A trailing backslash is added only when one is missing, so that "edc.chm" is
-                // appended as a file name.
-                if( strPath != "" && strPath[strPath.Length - 1] != '\\' ) 
+                // A trailing directory separator is added only when one is missing, so that
+                // "edc.chm" is appended as a file name.
+                if( strPath != "" && strPath[strPath.Length - 1] != Path.DirectorySeparatorChar ) 
                 {
-                    strPath += '\\';
+                    strPath += Path.DirectorySeparatorChar;
                 }
 
                 strPath += "edc.chm";

@@ -3,6 +3,7 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Microsoft.Win32;
+using Flobbster.Windows.Forms;
 
 namespace ExifDataChanger
 {
