@@ -167,6 +167,8 @@ namespace ExifDataChanger.Tests
       {
          Priv.Call(Thumb(nIndex), "OnThumbClick", null, EventArgs.Empty);
          Application.DoEvents();
+         // Without a selection the handlers stop at a message box, so a lost click fails here.
+         Assert.Equal(Thumb(nIndex).FilePath, Priv.Get<string>(Form, "m_strFilePath"));
       }
 
       public void Dispose()
