@@ -75,8 +75,12 @@ namespace ExifDataChanger.Tests
          Registry.CurrentUser.DeleteSubKeyTree(Key, false);
          if (m_saved.Count > 0)
             using (RegistryKey key = Registry.CurrentUser.CreateSubKey(Key))
+            {
                foreach (DictionaryEntry entry in m_saved)
                   key.SetValue((string)entry.Key, entry.Value);
+               // Mono writes the registry to disk later; the test host may end before that.
+               key.Flush();
+            }
       }
    }
 
