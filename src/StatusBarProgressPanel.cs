@@ -44,14 +44,12 @@ namespace ExifDataChanger
 				// Render the pen that surrounds the panel.
 				sbdevent.Graphics.DrawRectangle(m_penPaneLine, rcBounds);
 
-				rcBounds.Inflate(-1, -1);
-				rcBounds.Width += 1;
-				rcBounds.Height += 1;
-
 				// Place the bar inside the border.
+				Rectangle rcBar = sbdevent.Bounds;
+				rcBar.Inflate(-1, -1);
 				if (m_progressBar.Parent == null)
 					((Control)sender).Controls.Add(m_progressBar);
-				m_progressBar.Bounds = rcBounds;
+				m_progressBar.Bounds = rcBar;
 			}
 		}
 
