@@ -109,13 +109,10 @@ namespace ExifDataChanger
          else if (strIndex != null && m_ImageList != null)
          {
             int nIndex = Int32.Parse(strIndex);
-            if (nIndex < m_ImageList.Images.Count)
-            {
-               if (mnuItem.Enabled)
-                  m_ImageList.Draw(g, rIcon.Location, nIndex);
-               else
-                  ControlPaint.DrawImageDisabled(g, m_ImageList.Images[nIndex], rIcon.Left, rIcon.Top, SystemColors.Menu);
-            }
+            if (mnuItem.Enabled)
+               m_ImageList.Draw(g, rIcon.Location, nIndex);
+            else
+               ControlPaint.DrawImageDisabled(g, m_ImageList.Images[nIndex], rIcon.Left, rIcon.Top, SystemColors.Menu);
          }
 
          Brush brText = SystemBrushes.MenuText;

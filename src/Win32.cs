@@ -78,9 +78,6 @@ namespace ExifDataChanger
       public static int ReleaseDC(IntPtr hWnd, IntPtr hdc)
       {
          Graphics g = (Graphics)m_hashDCs[hdc];
-         if (g == null)
-            return 0;
-
          m_hashDCs.Remove(hdc);
          g.ReleaseHdc(hdc);
          g.Dispose();
