@@ -13,6 +13,7 @@ namespace ExifDataChanger
    {
       private const int wmEraseBkgnd = 0x0014;
       private const int wmNcHitTest = 0x0084;
+      private const int prfClient = 0x0004;
 
       /// <summary>
       /// Shared by every instance. Drawing the focused border with this brush makes it dotted.
@@ -90,9 +91,20 @@ namespace ExifDataChanger
       {
          Graphics g = this.CreateGraphics();
          IntPtr hdc = g.GetHdc();
-         Win32.SendMessage(this.Handle, Win32.wmPrint, hdc, (IntPtr)0);
+         Win32.SendMessage(this.Handle, Win32.wmPrint, hdc, (IntPtr)prfClient);
          g.ReleaseHdc(hdc);
          g.Dispose();
+      }
+
+      protected override void Dispose(bool disposing)
+      {
+         if (disposing)
+         {
+            m_penFocused.Dispose();
+            m_penUsual.Dispose();
+            m_penMasked.Dispose();
+         }
+         base.Dispose(disposing);
       }
 
       private void DrawButton(Graphics g)

@@ -57,7 +57,7 @@ namespace ExifDataChanger
         private int       m_nLanguage;
         /// <summary>
         /// This is non-null only while thumbnails are loading. LoadThumbnails clears it when it
-        /// finishes.
+        /// finishes, and stops at its next file once a new Open has cleared it.
         /// </summary>
         private Thread    m_pConvertThread;
         public  DelegateAddThumbNail m_DelegateAddThumbNail; //!< Delegate function.
@@ -148,9 +148,13 @@ namespace ExifDataChanger
         {
             if( disposing )
             {
-                // Only the path list is cleared here. Thumbnail controls are released together
-                // with the panel by the base Dispose.
+                // The timer and the menu images go with the components. Thumbnail controls are
+                // released together with the panel by the base Dispose.
                 m_arFiles.Clear();
+                if( components != null )
+                {
+                    components.Dispose();
+                }
             }
 
             base.Dispose( disposing );
@@ -903,6 +907,13 @@ namespace ExifDataChanger
 		{
 			if( openFileDialog.ShowDialog().Equals(DialogResult.OK) ) 
             {
+                // A load still running stops at its next file. Its Invoke calls need this thread,
+                // so messages are handled while it is waited for.
+                Thread pThread = m_pConvertThread;
+                m_pConvertThread = null;
+                while( pThread != null && !pThread.Join(50) )
+                    Application.DoEvents( );
+
                 // The new selection replaces the old list. Existing thumbnails are disposed and
                 // removed before a new load starts.
                 m_arFiles.Clear();
@@ -937,6 +948,12 @@ namespace ExifDataChanger
                 string strType = "*.jpg;*.jpeg;*.jpe;*.jfif";
                 DirectoryInfo di = new DirectoryInfo(strPath);
                 FileInfo[] fi = di.GetFiles();
+
+                Thread pThread = m_pConvertThread;
+                m_pConvertThread = null;
+                while( pThread != null && !pThread.Join(50) )
+                    Application.DoEvents( );
+
                 m_arFiles.Clear();
 
                 foreach( FileInfo file in fi)
@@ -1012,26 +1029,35 @@ namespace ExifDataChanger
 
 		private void LoadThumbnails()
 		{
-			panelPhotoThumbs.SuspendLayout( );
-            if( 0 == m_nLanguage )
+            // The panel and the status bar belong to the form's thread, so this worker changes
+            // them through Invoke.
+            Invoke( (MethodInvoker)delegate
             {
-                statusBarInfoPane.Text = "Loading pictures ...";
-            }
-            else
-            {
-                statusBarInfoPane.Text = "Загрузка изображений ...";
-            }
+                panelPhotoThumbs.SuspendLayout( );
+                if( 0 == m_nLanguage )
+                {
+                    statusBarInfoPane.Text = "Loading pictures ...";
+                }
+                else
+                {
+                    statusBarInfoPane.Text = "Загрузка изображений ...";
+                }
 
-            // Each file advances the bar by a whole-number share of 100, so the bar may stop short
-            // of full. For example, 3 files give a step of 33 and end at 99. More than 100 files
-            // give a step of 0, and the bar does not move. An empty list also uses 0, which avoids
-            // dividing by zero.
-            statusBarProgressPane.ProgressBar.Step = m_arFiles.Count > 0 ? 100 / m_arFiles.Count : 0;
+                // Each file advances the bar by a whole-number share of 100, so the bar may stop
+                // short of full. For example, 3 files give a step of 33 and end at 99. More than
+                // 100 files give a step of 0, and the bar does not move. An empty list also uses
+                // 0, which avoids dividing by zero.
+                statusBarProgressPane.ProgressBar.Step = m_arFiles.Count > 0 ? 100 / m_arFiles.Count : 0;
+            } );
 
             int nNumColumns = -1;
 
             foreach( string strFile in m_arFiles)
             {
+                // A new Open has cleared the field, and it waits for this load to end.
+                if( m_pConvertThread != Thread.CurrentThread )
+                    break;
+
                 ThumbNail thumbnail = null;
                 try
                 {
@@ -1063,23 +1089,26 @@ namespace ExifDataChanger
                 // that owns the form. The worker blocks until the add has finished, so
                 // Controls.Count is current when the next file's slot is computed.
                 Invoke(m_DelegateAddThumbNail, new object[] {thumbnail});
-                statusBarProgressPane.ProgressBar.PerformStep();
+                Invoke( new MethodInvoker( statusBarProgressPane.ProgressBar.PerformStep ) );
             }
 
             // The short pause keeps the full progress bar visible before the status returns to
             // "Ready" and the bar is reset.
             Thread.Sleep(500);
-            if( 0 == m_nLanguage )
+            Invoke( (MethodInvoker)delegate
             {
-                statusBarInfoPane.Text = "Ready";
-            }
-            else
-            {
-                statusBarInfoPane.Text = "Готов";
-            }
-            statusBarProgressPane.ProgressBar.Value   = 0;
+                if( 0 == m_nLanguage )
+                {
+                    statusBarInfoPane.Text = "Ready";
+                }
+                else
+                {
+                    statusBarInfoPane.Text = "Готов";
+                }
+                statusBarProgressPane.ProgressBar.Value   = 0;
 
-			panelPhotoThumbs.ResumeLayout( );
+                panelPhotoThumbs.ResumeLayout( );
+            } );
 
             // Clearing the field after the loop ends lets OnResize and OnClosing see that no load
             // is running.

@@ -685,7 +685,7 @@ namespace ExifDataChanger
                 case 0x112:
                     // This text spans several lines. The first line is followed by one line per
                     // value code, from 1 to 8.
-                    return "For each strip, the byte offset of that strip:\n" +
+                    return "Image orientation viewed in terms of rows and columns:\n" +
                         "1 - The 0th row is at the visual top of the image, and the 0th column is the visual left-hand side\n" +
                         "2 - The 0th row is at the visual top of the image, and the 0th column is the visual right-hand side\n" +
                         "3 - The 0th row is at the visual bottom of the image, and the 0th column is the visual right-hand side\n" +
@@ -1137,7 +1137,7 @@ namespace ExifDataChanger
             // The count passed here is Len - 1, which is what keeps the final byte out of the
             // result. Bytes before it are decoded as they are, so an embedded zero byte would
             // still appear in the output.
-            strValue = enc.GetString(propItem.Value, 0, propItem.Len - 1);
+            strValue = enc.GetString(propItem.Value, 0, Math.Max(propItem.Len - 1, 0));
             return strValue;
         }
 

@@ -89,9 +89,9 @@ namespace ExifDataChanger
 		}
 
 		/// <summary>
-		/// Opens at the cursor and flips left or up when it would pass the working area's width or
-		/// height. Example: area 1024 wide, form 300 wide, cursor at x 900. 900 + 300 = 1200 &gt;
-		/// 1024, so the form opens at x 600.
+		/// Opens at the cursor and flips left or up when it would pass the right or bottom edge of
+		/// the working area under the cursor. Example: area 1024 wide, form 300 wide, cursor at x
+		/// 900. 900 + 300 = 1200 &gt; 1024, so the form opens at x 600.
 		/// </summary>
 		private void OnLoad(object sender, System.EventArgs e)
 		{		
@@ -108,9 +108,9 @@ namespace ExifDataChanger
 			int nFormY;
 
 			// Рассчет размеров рабочей поверхности экрана
-			Rectangle r = SystemInformation.WorkingArea;
-			nScreenWidth = r.Width;
-			nScreenHeight = SystemInformation.WorkingArea.Height;
+			Rectangle r = Screen.GetWorkingArea(Control.MousePosition);
+			nScreenWidth = r.Right;
+			nScreenHeight = r.Bottom;
 
 			// Габариты всплывающей формы
 			nFormWidth = this.Width;

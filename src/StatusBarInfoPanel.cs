@@ -10,7 +10,7 @@ namespace ExifDataChanger
 	{
 		private Pen m_penPaneLine = new Pen(SystemColors.ControlDark, 1);
 		private Font m_fontPaneText = SystemInformation.MenuFont;
-		private static SolidBrush m_brSolid = new SolidBrush(SystemColors.ControlText);
+		private SolidBrush m_brSolid = new SolidBrush(SystemColors.ControlText);
 
 		// default constructor for StatusBarInfoPanel
 		public StatusBarInfoPanel()

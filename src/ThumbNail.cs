@@ -69,11 +69,11 @@ namespace ExifDataChanger
 					if (m_Image.Width > m_Image.Height) 
 					{
 						nNewWidth = nMinSize;
-						nNewHeight = m_Image.Height * nMinSize / m_Image.Width;
+						nNewHeight = Math.Max(1, m_Image.Height * nMinSize / m_Image.Width);
 					} 
 					else 
 					{
-						nNewWidth = m_Image.Width * nMinSize / m_Image.Height;
+						nNewWidth = Math.Max(1, m_Image.Width * nMinSize / m_Image.Height);
 						nNewHeight = nMinSize;
 					}
 				}
@@ -161,7 +161,7 @@ namespace ExifDataChanger
 					PropertyItem item = m_Image.GetPropertyItem(306);
 					System.Text.ASCIIEncoding enc = new System.Text.ASCIIEncoding();
 					// Len - 1 drops the terminating zero byte of the ASCII value.
-					str_0x132 = enc.GetString(item.Value, 0, item.Len-1);
+					str_0x132 = enc.GetString(item.Value, 0, Math.Max(item.Len-1, 0));
 
 					if (!str_0x132.Equals(""))
 					{
@@ -177,7 +177,7 @@ namespace ExifDataChanger
 				{
 					PropertyItem item = m_Image.GetPropertyItem(36867);
 					System.Text.ASCIIEncoding enc = new System.Text.ASCIIEncoding();
-					str_0x9003 = enc.GetString(item.Value, 0, item.Len-1);
+					str_0x9003 = enc.GetString(item.Value, 0, Math.Max(item.Len-1, 0));
 
 					if (!str_0x9003.Equals(""))
 					{
@@ -209,7 +209,7 @@ namespace ExifDataChanger
 				{
 					PropertyItem item = m_Image.GetPropertyItem(36868);
 					System.Text.ASCIIEncoding enc = new System.Text.ASCIIEncoding();
-					str_0x9004 = enc.GetString(item.Value, 0, item.Len-1);
+					str_0x9004 = enc.GetString(item.Value, 0, Math.Max(item.Len-1, 0));
 
 					if (!str_0x9004.Equals(""))
 					{
@@ -252,8 +252,12 @@ namespace ExifDataChanger
 				}
 
 				// теперь - выделение "зеленым", если в итоге дата "cреагировала"
-				pictureBox.BackColor = System.Drawing.Color.FromArgb(128, 250, 128); 
-				labelImageDate.Text = strDate;
+				// The label shows 0x9003, so only its rewrite changes it.
+				if (bUpdateDateTimeOriginal && !str_0x9003.Equals(""))
+				{
+					pictureBox.BackColor = System.Drawing.Color.FromArgb(128, 250, 128); 
+					labelImageDate.Text = strDate;
+				}
 			}
 			// Also true when none of the three tags exists. Nothing is written then, not even a
 			// backup.
@@ -269,11 +273,12 @@ namespace ExifDataChanger
 		{
 			if	(File.Exists(m_strPath))
 			{
+				string strFormat = "yyyy:MM:dd HH:mm:ss";
+				DateTime dt = System.DateTime.ParseExact(strDate, strFormat, null); 
+
 				if (m_Image != null)
 					m_Image.Dispose();
 
-				string strFormat = "yyyy:MM:dd HH:mm:ss";
-				DateTime dt = System.DateTime.ParseExact(strDate, strFormat, null); 
 				File.SetLastWriteTime(m_strPath, dt);
 				File.SetCreationTime(m_strPath, dt);
 				
@@ -487,69 +492,77 @@ namespace ExifDataChanger
 				if (m_Image != null)
 					m_Image.Dispose();
 
-				// Possible only because m_Image was disposed above.
-				FileStream fs = new FileStream(m_strPath, 
-					FileMode.Open, 
-					FileAccess.ReadWrite, 
-					FileShare.ReadWrite);
-
-				long nFileSize = fs.Length; // размер файла
-				long i = 0; // просто временная "полезная" переменная
-				long j = 0; // просто временная "полезная" переменная
-				byte[] bThisPart = new byte[nFileSize+1]; // массив для текущего БЛОКА из файла
-				bool bFound = true; // найдены ли все байтики
-
-				// обеспечиваем монопольный доступ к файлу
-				fs.Lock(0, fs.Length);
-				fs.Read(bThisPart, 0, (int)nFileSize);
-
-				int nSearchCount = 0; // количество найденных вхождений
-				bool bCompleted = false; // признак окончания поиска
-
-				for (i=0; i<nFileSize && !bCompleted; i++)
+				// Possible only because m_Image was disposed above. The finally block loads it
+				// again, also when the file cannot be opened, locked or read.
+				FileStream fs = null;
+				try
 				{
-					bFound = true; // начинается поиск
+					fs = new FileStream(m_strPath, 
+						FileMode.Open, 
+						FileAccess.ReadWrite, 
+						FileShare.ReadWrite);
 
-					for (j=0; j<nWhatLen; j++)
+					long nFileSize = fs.Length; // размер файла
+					long i = 0; // просто временная "полезная" переменная
+					long j = 0; // просто временная "полезная" переменная
+					byte[] bThisPart = new byte[nFileSize+1]; // массив для текущего БЛОКА из файла
+					bool bFound = true; // найдены ли все байтики
+
+					// обеспечиваем монопольный доступ к файлу
+					fs.Lock(0, fs.Length);
+					fs.Read(bThisPart, 0, (int)nFileSize);
+
+					int nSearchCount = 0; // количество найденных вхождений
+					bool bCompleted = false; // признак окончания поиска
+
+					for (i=0; i<nFileSize && !bCompleted; i++)
 					{
-						if (bThisPart[i+j] != bWhat[j])
+						bFound = true; // начинается поиск
+
+						for (j=0; j<nWhatLen; j++)
 						{
-							bFound = false; // искомый байт не совпал, стало быть, все - не совпадает
-							break;
-						}
-					}
-
-					// значит нашли!!!
-					if (bFound) 
-					{					
-						nSearchCount++; // увеличиваем счетчик вхождений
-
-						// если это то вхождение, которое нужно замению
-						if (nSearchCount == nStep) 
-						{
-							// Overwrites nWithLen bytes from the match offset, and then the search
-							// stops.
-							fs.Seek(i, SeekOrigin.Begin);
-
-							// перезаписываем байты в дату (ага!!!)
-							for (j=0; j<nWithLen; j++)
+							if (bThisPart[i+j] != bWhat[j])
 							{
-								fs.WriteByte(bWith[j]);
+								bFound = false; // искомый байт не совпал, стало быть, все - не совпадает
+								break;
 							}
+						}
 
-							bCompleted = true; // окончание поиска
+						// значит нашли!!!
+						if (bFound) 
+						{					
+							nSearchCount++; // увеличиваем счетчик вхождений
+
+							// если это то вхождение, которое нужно замению
+							if (nSearchCount == nStep) 
+							{
+								// Overwrites nWithLen bytes from the match offset, and then the search
+								// stops.
+								fs.Seek(i, SeekOrigin.Begin);
+
+								// перезаписываем байты в дату (ага!!!)
+								for (j=0; j<nWithLen; j++)
+								{
+									fs.WriteByte(bWith[j]);
+								}
+
+								bCompleted = true; // окончание поиска
+							}
 						}
 					}
+
+					// разблокируем файл
+					fs.Unlock(0, fs.Length);
 				}
+				finally
+				{
+					// и закрываем его
+					if (fs != null)
+						fs.Close();
 
-				// разблокируем файл
-				fs.Unlock(0, fs.Length);
-
-				// и закрываем его
-				fs.Close();
-
-				// обновляем картинку, читаем с диска обновленный файл 
-				m_Image = System.Drawing.Image.FromFile(m_strPath);
+					// обновляем картинку, читаем с диска обновленный файл 
+					m_Image = System.Drawing.Image.FromFile(m_strPath);
+				}
 			}
 		}
 

@@ -116,6 +116,21 @@ namespace ExifDataChanger.Tests
       }
 
       [Fact]
+      public void J2_ALoadStopsAtItsNextFileWhenANewOneTakesOver()
+      {
+         using (Pictures pics = new Pictures())
+         using (MainWindow w = new MainWindow())
+         {
+            // A new Open takes the thread field from the load still running.
+            w.Thumbs.ControlAdded += (sender, e) => Priv.Set(w.Form, "m_pConvertThread", null);
+            w.Open(pics["full.jpg"], pics["nodate.jpg"], pics["zero.jpg"]);
+
+            Assert.Single(w.Thumbs.Controls);
+            Assert.Equal("Ready", w.Get<StatusBarInfoPanel>("statusBarInfoPane").Text);
+         }
+      }
+
+      [Fact]
       public void J4_SelectShowsTagsAndFileDatesOfAPathWithCyrillicLetters()
       {
          using (Pictures pics = new Pictures("Фото"))

@@ -122,6 +122,8 @@ namespace ExifDataChanger.Tests
       public MainWindow(Action prepare = null)
       {
          Settings = new Settings();
+         // Controls throw when another thread than their own touches them, as under a debugger.
+         Control.CheckForIllegalCrossThreadCalls = true;
          if (prepare != null)
             prepare();
          Form = new FormMain();
@@ -153,7 +155,12 @@ namespace ExifDataChanger.Tests
          ArrayList arFiles = Get<ArrayList>("m_arFiles");
          arFiles.Clear();
          arFiles.AddRange(astrFiles);
-         Thread thread = new Thread(new ThreadStart(() => Priv.Call(Form, "LoadThumbnails")));
+         Exception error = null;
+         Thread thread = new Thread(new ThreadStart(() =>
+         {
+            try { Priv.Call(Form, "LoadThumbnails"); }
+            catch (Exception ex) { error = ex; }
+         }));
          Priv.Set(Form, "m_pConvertThread", thread);
          thread.Start();
          while (thread.IsAlive)
@@ -162,6 +169,8 @@ namespace ExifDataChanger.Tests
             Thread.Sleep(10);
          }
          Application.DoEvents();
+         if (error != null)
+            throw error;
       }
 
       /// <summary>
