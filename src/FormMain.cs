@@ -1018,7 +1018,7 @@ namespace ExifDataChanger
                 // The row's text is the property name used to look up its description.
                 string strMessage = items[0].Text;
                 strMessage = strMessage.Trim( );
-                strMessage = PhotoHelper.GetPropertyDesriptionFromName( strMessage );
+                strMessage = PhotoHelper.GetPropertyDescriptionFromName( strMessage );
 
                 // A new tips window is opened on each row click.
                 PhotoTips tips = new PhotoTips();

@@ -59,7 +59,7 @@ namespace ExifDataChanger
         /// case-sensitive. An unknown name returns an empty string. A null strName throws, because
         /// Equals is called on it.
         /// </summary>
-        public static String GetPropertyDesriptionFromName(String strName)
+        public static String GetPropertyDescriptionFromName(String strName)
         {
             // Each name here must match the spelling returned by GetPropertyNameFromId for the
             // same id, including unusual forms such as "ThreshHolding" and "StripBytesCount".

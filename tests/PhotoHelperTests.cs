@@ -41,10 +41,10 @@ namespace ExifDataChanger.Tests
       public void NamesLeadToTheirDescriptions()
       {
          Assert.Equal("ExposureProg", PhotoHelper.GetPropertyNameFromId(0x8822));
-         Assert.Equal(PhotoHelper.GetPropertyDescriptionFromId(0x8822), PhotoHelper.GetPropertyDesriptionFromName("ExposureProg"));
-         Assert.StartsWith("Class of the program", PhotoHelper.GetPropertyDesriptionFromName("ExposureProg"));
+         Assert.Equal(PhotoHelper.GetPropertyDescriptionFromId(0x8822), PhotoHelper.GetPropertyDescriptionFromName("ExposureProg"));
+         Assert.StartsWith("Class of the program", PhotoHelper.GetPropertyDescriptionFromName("ExposureProg"));
          Assert.Equal("", PhotoHelper.GetPropertyNameFromId(0x7777));
-         Assert.Equal("", PhotoHelper.GetPropertyDesriptionFromName("NoSuchTag"));
+         Assert.Equal("", PhotoHelper.GetPropertyDescriptionFromName("NoSuchTag"));
       }
    }
 }
