@@ -138,7 +138,7 @@ namespace ExifDataChanger
 			// если нужно изменить хотя бы одно из полей, то далее выполняем обработку
 			if (bContains0x132 || bContains0x9003 || bContains0x9004)
 			{
-				// ReplaceBytie overwrites the nth match across the whole file, counting from 1.
+				// ReplaceBytes overwrites the nth match across the whole file, counting from 1.
 				// Tags often hold the same text, so each later tag skips the matches of earlier
 				// ones. This relies on 0x0132, 0x9003 and 0x9004 appearing in that order in the
 				// file.
@@ -167,7 +167,7 @@ namespace ExifDataChanger
 					{
 						if (bUpdateDateTime == true)
 						{
-							ReplaceBytie(str_0x132, strDate, 1);
+							ReplaceBytes(str_0x132, strDate, 1);
 						}
 					}
 				}
@@ -199,7 +199,7 @@ namespace ExifDataChanger
 									nSearchStep++;
 								}
 							}
-							ReplaceBytie(str_0x9003, strDate, nSearchStep);
+							ReplaceBytes(str_0x9003, strDate, nSearchStep);
 						}
 					}
 				}
@@ -246,7 +246,7 @@ namespace ExifDataChanger
 								}
 							}
 							
-							ReplaceBytie(str_0x9004, strDate, nSearchStep);
+							ReplaceBytes(str_0x9004, strDate, nSearchStep);
 						}
 					}
 				}
@@ -461,7 +461,7 @@ namespace ExifDataChanger
 		/// 20-byte buffers, and only the low byte of each character is used. Fewer than nStep
 		/// matches writes nothing.
 		/// </summary>
-		private void ReplaceBytie(string strWhat, string strWith, int nStep)
+		private void ReplaceBytes(string strWhat, string strWith, int nStep)
 		{
 			int nWhatLen = strWhat.Length;
 			int nWithLen = strWith.Length;
