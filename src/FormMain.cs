@@ -1636,7 +1636,7 @@ namespace ExifDataChanger
             if( result.Equals(DialogResult.Yes) )
             {
                 // The DateTime Created menu passes this tag id.
-                InsertDate( 306 );
+                InsertDate( 0x0132 );
             }
         }
 
@@ -1668,7 +1668,7 @@ namespace ExifDataChanger
             if( result.Equals(DialogResult.Yes) )
             {
                 // The DateTime Original menu passes this tag id.
-                InsertDate( 36867 );
+                InsertDate( 0x9003 );
             }
         }
 
@@ -1700,7 +1700,7 @@ namespace ExifDataChanger
             if( result.Equals(DialogResult.Yes) )
             {
                 // The DateTime Digitized menu passes this tag id.
-                InsertDate( 36868 );
+                InsertDate( 0x9004 );
             }
         }
 
@@ -1732,7 +1732,7 @@ namespace ExifDataChanger
             if( result.Equals(DialogResult.Yes) )
             {
                 // Same tag id as the DateTime Created insert.
-                DeleteDate( 306 );
+                DeleteDate( 0x0132 );
             }
         }
 
@@ -1764,7 +1764,7 @@ namespace ExifDataChanger
             if( result.Equals(DialogResult.Yes) )
             {
                 // Same tag id as the DateTime Original insert.
-                DeleteDate( 36867 );
+                DeleteDate( 0x9003 );
             }
         }
 
@@ -1796,7 +1796,7 @@ namespace ExifDataChanger
             if( result.Equals(DialogResult.Yes) )
             {
                 // Same tag id as the DateTime Digitized insert.
-                DeleteDate( 36868 );
+                DeleteDate( 0x9004 );
             }
         }
 

@@ -157,8 +157,7 @@ namespace ExifDataChanger
 				// читаем Tag 0x0132 и обновляем его, если совпадает с оригинальным
 				if (bContains0x132)
 				{
-					// 306 is 0x0132; 36867 and 36868 below are 0x9003 and 0x9004.
-					PropertyItem item = m_Image.GetPropertyItem(306);
+					PropertyItem item = m_Image.GetPropertyItem(0x0132);
 					System.Text.ASCIIEncoding enc = new System.Text.ASCIIEncoding();
 					// Len - 1 drops the terminating zero byte of the ASCII value.
 					str_0x132 = enc.GetString(item.Value, 0, Math.Max(item.Len-1, 0));
@@ -175,7 +174,7 @@ namespace ExifDataChanger
 				// читаем Tag 0x9003 и обновляем его, если совпадает с оригинальным
 				if (bContains0x9003)
 				{
-					PropertyItem item = m_Image.GetPropertyItem(36867);
+					PropertyItem item = m_Image.GetPropertyItem(0x9003);
 					System.Text.ASCIIEncoding enc = new System.Text.ASCIIEncoding();
 					str_0x9003 = enc.GetString(item.Value, 0, Math.Max(item.Len-1, 0));
 
@@ -207,7 +206,7 @@ namespace ExifDataChanger
 				// читаем Tag 0x9004 и обновляем его, если совпадает с оригинальным
 				if (bContains0x9004)
 				{
-					PropertyItem item = m_Image.GetPropertyItem(36868);
+					PropertyItem item = m_Image.GetPropertyItem(0x9004);
 					System.Text.ASCIIEncoding enc = new System.Text.ASCIIEncoding();
 					str_0x9004 = enc.GetString(item.Value, 0, Math.Max(item.Len-1, 0));
 
