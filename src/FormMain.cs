@@ -832,7 +832,7 @@ namespace ExifDataChanger
             }
 
             int nNumColumns = -1;
-            int nNumControls = (int)panelPhotoThumbs.Controls.Count;
+            int nNumControls = panelPhotoThumbs.Controls.Count;
             if( nNumControls > 0 )
             {
                 for( int i=0; i<nNumControls; i++ )
@@ -1129,7 +1129,7 @@ namespace ExifDataChanger
         /// </summary>
         private void DisplayImageProperties(string strPath)
         {
-            int nNumThumbs = (int)panelPhotoThumbs.Controls.Count;
+            int nNumThumbs = panelPhotoThumbs.Controls.Count;
             if( nNumThumbs > 0 )
             {
                 for( int i=0; i<nNumThumbs; i++ )
@@ -1313,7 +1313,7 @@ namespace ExifDataChanger
 
             if( !strDate.Equals("") )
             {
-                int nNumThumbs = (int)panelPhotoThumbs.Controls.Count;
+                int nNumThumbs = panelPhotoThumbs.Controls.Count;
                 if( nNumThumbs > 0 )
                 {
                     for( int i=0; i<nNumThumbs; i++ )
@@ -1458,7 +1458,7 @@ namespace ExifDataChanger
 
             if( !strDate.Equals("") )
             {
-                int nNumThumbs = (int)panelPhotoThumbs.Controls.Count;
+                int nNumThumbs = panelPhotoThumbs.Controls.Count;
                 if( nNumThumbs > 0 )
                 {
                     for( int i=0; i<nNumThumbs; i++ )
@@ -1536,7 +1536,7 @@ namespace ExifDataChanger
 
             if( !strDate.Equals("") )
             {
-                int nNumThumbs = (int)panelPhotoThumbs.Controls.Count;
+                int nNumThumbs = panelPhotoThumbs.Controls.Count;
                 if( nNumThumbs > 0 )
                 {
                     for( int i=0; i<nNumThumbs; i++ )
@@ -1586,7 +1586,7 @@ namespace ExifDataChanger
                 return ;
             }
 
-            int nNumThumbs = (int)panelPhotoThumbs.Controls.Count;
+            int nNumThumbs = panelPhotoThumbs.Controls.Count;
             if( nNumThumbs > 0 )
             {
                 for( int i=0; i<nNumThumbs; i++ )

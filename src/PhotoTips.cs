@@ -119,7 +119,7 @@ namespace ExifDataChanger
 			// координаты курсора мыши
 			Point p = Control.MousePosition;
 			nMouseX = p.X;
-			nMouseY = Control.MousePosition.Y;
+			nMouseY = p.Y;
 
 			// начальная точка формы равна точке, где находится курсор
 			nFormX = nMouseX;
